@@ -224,7 +224,12 @@ namespace UI
 		{
 			this.WindowState = FormWindowState.Normal;
 			this.Location = new Point(0,0);
+			// The aspect-ratio lock in the Resize handler would change the reset height, so it is
+			// off while the client size is set.
+			bool isResizable = this.m_isResizable;
+			this.m_isResizable = false;
 			this.ClientSize = new Size(184,128);
+			this.m_isResizable = isResizable;
 		}
 
 		public bool GetAlwaysOnTop()
