@@ -829,9 +829,7 @@ namespace UI
 			ConfigElement timerY			= new ConfigElement( "TimerY", this.m_timerWindow.Location.Y.ToString() );
 			ConfigElement timerWidth		= new ConfigElement( "TimerWidth", this.m_timerWindow.Size.Width.ToString() );
 			ConfigElement timerHeight		= new ConfigElement( "TimerHeight", this.m_timerWindow.Size.Height.ToString() );
-			// Always-on-top is read from the timer window rather than the checkbox field, so the
-			// saved value is whatever the timer window reports at close.
-			ConfigElement timerAlwaysOnTop	= new ConfigElement( "AlwaysOnTop", this.m_timerWindow.GetAlwaysOnTop().ToString() );
+			ConfigElement timerAlwaysOnTop	= new ConfigElement( "AlwaysOnTop", this.m_TimerAlwaysOnTop.ToString() );
 			ConfigElement minimizeSysTray	= new ConfigElement( "MinimizeSystray", this.m_minimizeSystray.ToString() );
 			
 			ArrayList elements = new ArrayList();
