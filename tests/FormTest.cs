@@ -26,6 +26,7 @@ namespace UI.Tests
 		public void Dispose()
 		{
 			Main.Dispose();
+			Directory.Delete(AppData, true);
 		}
 
 		protected frmTimerDisplay Timer
