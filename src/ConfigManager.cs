@@ -94,6 +94,8 @@ namespace UI
 
 			StreamReader streamReader = null;
 
+			string nodeName = "";
+
 			// With no file the list stays empty, so GetConfig returns an empty list rather than
 			// null.
 			if(File.Exists(@".\" + this._folderName + @"\" + this._configFilename))
@@ -115,6 +117,9 @@ namespace UI
 							
 							case XmlNodeType.Element:
 
+								// The text that follows is this element's value.
+								nodeName = reader.Name;
+
 								do
 								{
 								}
@@ -123,9 +128,9 @@ namespace UI
 								break; 
 			
 							case XmlNodeType.Text:
-								// On a text node the reader's Name is empty, so elements loaded
-								// here carry only a value; callers can rely on order, not names.
-								ConfigElement configElement = new ConfigElement(reader.Name, reader.Value);
+								// On a text node the reader's Name is empty, so the element takes
+								// the name of the element it stands in.
+								ConfigElement configElement = new ConfigElement(nodeName, reader.Value);
 								
 								xmlElements.Add(configElement);
 
