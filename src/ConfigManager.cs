@@ -49,20 +49,20 @@ namespace UI
 			// afterwards, so callers keep their own working directory.
 			Environment.CurrentDirectory = Environment.GetEnvironmentVariable("APPDATA");
 
-			// Any write failure is swallowed; the directory is still restored and no error reaches
-			// the caller.
+			// A write failure reaches the caller after the directory is restored. The xml is built in
+			// memory and written out whole, so a failure part way leaves the saved file as it was.
 			try
 			{
-			
+				MemoryStream stream = new MemoryStream();
 				XmlTextWriter writer =
-					new XmlTextWriter(@".\" + this._folderName + @"\" + this._configFilename, System.Text.Encoding.Unicode);
+					new XmlTextWriter(stream, System.Text.Encoding.Unicode);
 
 				writer.Formatting = Formatting.Indented;
 				writer.WriteStartDocument(false);
 				writer.WriteStartElement("config");
 
 				// Throws if SetConfig or LoadConfiguration has not run first, since _xmlElements
-				// starts null; the empty catch hides that.
+				// starts null.
 				foreach(ConfigElement elem in _xmlElements)
 				{
 					writer.WriteStartElement(elem.GetNodeName());
@@ -73,12 +73,12 @@ namespace UI
 				writer.WriteEndElement();
 				writer.Flush();
 				writer.Close();
+				File.WriteAllBytes(@".\" + this._folderName + @"\" + this._configFilename, stream.ToArray());
 			}
-			catch
+			finally
 			{
+				Environment.CurrentDirectory = savedDir;
 			}
-
-			Environment.CurrentDirectory = savedDir;
 		}
 
 		/// <summary>

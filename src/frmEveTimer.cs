@@ -850,7 +850,14 @@ namespace UI
 			mAppConfig.SetConfig( elements );
 			
 			// save it
-			mAppConfig.SaveConfiguration();
+			try
+			{
+				mAppConfig.SaveConfiguration();
+			}
+			catch (Exception)
+			{
+				MessageBox.Show("Unable to save the settings", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 		#endregion
 

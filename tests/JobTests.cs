@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -179,6 +180,15 @@ namespace UI.Tests
 				Assert.False(Find<CheckBox>(next, "cbxAlwaysOnTop").Checked);
 				Assert.True(Find<CheckBox>(next, "cbxMinimize").Checked);
 			}
+
+			// A save that fails part way throws and leaves the file as it was; a loaded file saves back whole.
+			string saved = File.ReadAllText(ConfigFile);
+			ConfigManager config = new ConfigManager("config.xml", "Fullscreen Countdown");
+			Assert.Throws<NullReferenceException>(() => config.SaveConfiguration());
+			Assert.Equal(saved, File.ReadAllText(ConfigFile));
+			config.LoadConfiguration();
+			config.SaveConfiguration();
+			Assert.Equal(saved, File.ReadAllText(ConfigFile));
 		}
 	}
 }
