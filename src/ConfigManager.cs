@@ -28,6 +28,8 @@ namespace UI
 			_configFilename = configFilename;
 			_folderName = appFolder;
 
+			String savedDir = Environment.CurrentDirectory;
+
 			// Relative paths below resolve against APPDATA, so the folder is created there rather
 			// than in the start-up directory.
 			Environment.CurrentDirectory = Environment.GetEnvironmentVariable("APPDATA");
@@ -36,6 +38,8 @@ namespace UI
 			{
 				Directory.CreateDirectory(_folderName);
 			}
+
+			Environment.CurrentDirectory = savedDir;
 		}
 
 		/// <summary>

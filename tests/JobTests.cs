@@ -169,8 +169,11 @@ namespace UI.Tests
 			Main.Location = new Point(40, 30);
 			Main.Close();
 
+			Environment.CurrentDirectory = Path.GetTempPath();
+			string startDir = Environment.CurrentDirectory;
 			using (frmEveTimer next = new frmEveTimer())
 			{
+				Assert.Equal(startDir, Environment.CurrentDirectory);
 				Assert.Equal(Color.Navy, next.m_fontColor);
 				Assert.Equal(Color.FromArgb(0x33, 0x66, 0x99), next.m_blinkColor);
 				Assert.Equal(Color.Navy, Find<Panel>(next, "pnlFonts").BackColor);
