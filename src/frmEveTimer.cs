@@ -114,7 +114,8 @@ namespace UI
 					// Colours are saved by Color.Name. A known colour round-trips by name, while
 					// any other colour's name is its ARGB value in hex. For example "ff336699"
 					// parses in base 16 to the negative int 0xFF336699, which FromArgb turns back
-					// into an opaque colour.
+					// into an opaque colour. The empty default background is saved as "0" and comes
+					// back empty.
 					if (fontColor.IsKnownColor == false)
 					{
 						fontColor = Color.FromArgb(Convert.ToInt32(strFont, 16));
@@ -122,7 +123,7 @@ namespace UI
 					
 					if (backColor.IsKnownColor == false)
 					{
-						backColor = Color.FromArgb(Convert.ToInt32(strBack, 16));
+						backColor = strBack == Color.Empty.Name ? Color.Empty : Color.FromArgb(Convert.ToInt32(strBack, 16));
 					}
 					
 					if (blinkColor.IsKnownColor == false)

@@ -175,6 +175,7 @@ namespace UI.Tests
 			{
 				Assert.Equal(startDir, Environment.CurrentDirectory);
 				Assert.Equal(Color.Navy, next.m_fontColor);
+				Assert.Equal(Color.Empty, next.m_backColor);
 				Assert.Equal(Color.FromArgb(0x33, 0x66, 0x99), next.m_blinkColor);
 				Assert.Equal(Color.Navy, Find<Panel>(next, "pnlFonts").BackColor);
 				Assert.Equal(FormStartPosition.Manual, next.StartPosition);
