@@ -824,8 +824,10 @@ namespace UI
 			ConfigElement colorElementBack	= new ConfigElement( "BackColor", m_backColor.Name );
 			ConfigElement colorElementBlink	= new ConfigElement( "BlinkColor", m_blinkColor.Name );
 
-			ConfigElement mainX				= new ConfigElement( "MainX", this.Location.X.ToString() );
-			ConfigElement mainY				= new ConfigElement( "MainY", this.Location.Y.ToString() );
+			// A minimized window's location is off screen, so its normal location is saved then.
+			Point mainLocation				= this.WindowState == FormWindowState.Normal ? this.Location : this.RestoreBounds.Location;
+			ConfigElement mainX				= new ConfigElement( "MainX", mainLocation.X.ToString() );
+			ConfigElement mainY				= new ConfigElement( "MainY", mainLocation.Y.ToString() );
 			ConfigElement timerX			= new ConfigElement( "TimerX", this.m_timerWindow.Location.X.ToString() );
 			ConfigElement timerY			= new ConfigElement( "TimerY", this.m_timerWindow.Location.Y.ToString() );
 			ConfigElement timerWidth		= new ConfigElement( "TimerWidth", this.m_timerWindow.Size.Width.ToString() );
