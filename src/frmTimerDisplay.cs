@@ -359,7 +359,10 @@ namespace UI
 
 			newFont = new Font("Verdana", 28f * currentRatio);
 
+			Font oldFont = this.lblTimer.Font;
 			this.lblTimer.Font = newFont;
+			// The label keeps its font when the new one is equal; the one it doesn't hold is released.
+			(this.lblTimer.Font == oldFont ? newFont : oldFont).Dispose();
 
 		}
 
