@@ -323,17 +323,15 @@ namespace UI
 		{
 			if(m_isResizable == true)
 			{
-				int width, height;
+				int width;
 				float ratio;
 				int result;
 
 				width = this.Size.Width;
-				height = this.Size.Height;
 				ratio = 1.5f;
-				result = 0;
 				// Keeps height at width / 1.5, e.g. width 300 gives height 200; setting Size
 				// raises Resize again, which then settles on the same value.
-				result = (int)Math.Floor((double)(width / ratio));
+				result = (int)Math.Floor(width / ratio);
 
 				this.Size = new Size(width, result);
 
