@@ -178,9 +178,9 @@ namespace UI
 		/// <summary>
 		/// Set the configuration.
 		/// </summary>
-		public void SetConfig(ArrayList configElement)
+		public void SetConfig(ArrayList configElements)
 		{
-			this._xmlElements = configElement;
+			this._xmlElements = configElements;
 		}
 	}
 }
